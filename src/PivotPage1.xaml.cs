@@ -148,13 +148,15 @@ namespace PhotosSample
                 new WriteableBitmap(canvas, null).SaveJpeg(fileStream, new WriteableBitmap(canvas, null).PixelWidth, new WriteableBitmap(canvas, null).PixelHeight, 0, 85);
                 fileStream.Close();
                 //Now save the file from isolated storage into MediaLibrary
-                fileStream = foo.OpenFile(fName, FileMode.Open, FileAccess.Read);
-                MediaLibrary library = new MediaLibrary();
-                // The picture library gets the same name on every save; the returned Picture is
-                // not used.
-                Picture pic = library.SavePicture("SavedPicture.jpg", fileStream);
+                using (fileStream = foo.OpenFile(fName, FileMode.Open, FileAccess.Read))
+                {
+                    MediaLibrary library = new MediaLibrary();
+                    // The picture library gets the same name on every save; the returned Picture is
+                    // not used.
+                    Picture pic = library.SavePicture("SavedPicture.jpg", fileStream);
 
-                fileStream.Close();
+                    fileStream.Close();
+                }
                 MessageBox.Show("保存成功！");
            
         }
