@@ -151,9 +151,8 @@ namespace PhotosSample
                 using (fileStream = foo.OpenFile(fName, FileMode.Open, FileAccess.Read))
                 {
                     MediaLibrary library = new MediaLibrary();
-                    // The picture library gets the same name on every save; the returned Picture is
-                    // not used.
-                    Picture pic = library.SavePicture("SavedPicture.jpg", fileStream);
+                    // The picture library gets the same name on every save.
+                    library.SavePicture("SavedPicture.jpg", fileStream);
 
                     fileStream.Close();
                 }
