@@ -18,10 +18,10 @@ namespace PhotosSample
 {
     public partial class PivotPage1 : PhoneApplicationPage
     {
-        private ApplicationBarIconButton btnCamera;
-        private ApplicationBarIconButton btnCrop;
-        private ApplicationBarIconButton btnB;
-        private ApplicationBarIconButton btnA;
+        private ApplicationBarIconButton btnChoose1;
+        private ApplicationBarIconButton btnChoose2;
+        private ApplicationBarIconButton btnMerge;
+        private ApplicationBarIconButton btnSave;
         private PhotoChooserTask photoChooser1;
         private PhotoChooserTask photoChooser2;
        
@@ -33,22 +33,22 @@ namespace PhotosSample
             InitializeComponent();
             this.ApplicationBar = new Microsoft.Phone.Shell.ApplicationBar();
             this.ApplicationBar.IsVisible = true;
-            btnCamera = new ApplicationBarIconButton(new Uri("/Icons/MB_0012_landskape.png", UriKind.Relative));
-            btnCrop = new ApplicationBarIconButton(new Uri("/Icons/MB_0012_landskape.png", UriKind.Relative));
-            btnB = new ApplicationBarIconButton(new Uri("/Icons/appbar.check.rest.png", UriKind.Relative));
-            btnA = new ApplicationBarIconButton(new Uri("/Icons/appbar.save.rest.png", UriKind.Relative));
-            btnCamera.Text = "选择图片1";
-            btnCrop.Text = "选择图片2";
-            btnB.Text = "合并";
-            btnA.Text = "保存";         
-            btnCamera.Click += btnCamera_Click;
-            btnCrop.Click += btnCrop_Click;
-            btnB.Click += btnB_Click;
-            btnA.Click += btnA_Click;
-            this.ApplicationBar.Buttons.Add(btnCamera);
-            this.ApplicationBar.Buttons.Add(btnCrop);
-            this.ApplicationBar.Buttons.Add(btnB);
-            this.ApplicationBar.Buttons.Add(btnA);
+            btnChoose1 = new ApplicationBarIconButton(new Uri("/Icons/MB_0012_landskape.png", UriKind.Relative));
+            btnChoose2 = new ApplicationBarIconButton(new Uri("/Icons/MB_0012_landskape.png", UriKind.Relative));
+            btnMerge = new ApplicationBarIconButton(new Uri("/Icons/appbar.check.rest.png", UriKind.Relative));
+            btnSave = new ApplicationBarIconButton(new Uri("/Icons/appbar.save.rest.png", UriKind.Relative));
+            btnChoose1.Text = "选择图片1";
+            btnChoose2.Text = "选择图片2";
+            btnMerge.Text = "合并";
+            btnSave.Text = "保存";         
+            btnChoose1.Click += btnChoose1_Click;
+            btnChoose2.Click += btnChoose2_Click;
+            btnMerge.Click += btnMerge_Click;
+            btnSave.Click += btnSave_Click;
+            this.ApplicationBar.Buttons.Add(btnChoose1);
+            this.ApplicationBar.Buttons.Add(btnChoose2);
+            this.ApplicationBar.Buttons.Add(btnMerge);
+            this.ApplicationBar.Buttons.Add(btnSave);
             photoChooser1 = new PhotoChooserTask();
             photoChooser2 = new PhotoChooserTask();   
             photoChooser1.Completed += photoChooser1_Completed;
@@ -60,7 +60,7 @@ namespace PhotosSample
         /// <summary>
         /// ShowCamera lets the user shoot a new photo as well as pick one from the library.
         /// </summary>
-        private void btnCamera_Click(object sender, EventArgs e)
+        private void btnChoose1_Click(object sender, EventArgs e)
         {
             photoChooser1.ShowCamera = true;
             photoChooser1.Show();
@@ -80,7 +80,7 @@ namespace PhotosSample
 
             image3.Source = App.CapturedImage;
         }
-        private void btnCrop_Click(object sender, EventArgs e)
+        private void btnChoose2_Click(object sender, EventArgs e)
         {
             photoChooser2.ShowCamera = true;
             photoChooser2.Show();
@@ -103,7 +103,7 @@ namespace PhotosSample
 
 
         #region 合并
-        private void btnB_Click(object sender, EventArgs e)
+        private void btnMerge_Click(object sender, EventArgs e)
         {
            
                     // Snapshot of the canvas at click time: image3 fills the left 240 pixels,
@@ -129,26 +129,26 @@ namespace PhotosSample
         }
         #endregion
         #region 保存
-        private void btnA_Click(object sender, EventArgs e)
+        private void btnSave_Click(object sender, EventArgs e)
         {
            
                 // One fixed file name, so each save overwrites the previous temp file; deleting
                 // first avoids appending to stale bytes.
                 String fName = "TempJPEG.jpg";
-                IsolatedStorageFile foo = IsolatedStorageFile.GetUserStoreForApplication();
-                if (foo.FileExists(fName))
+                IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication();
+                if (store.FileExists(fName))
                 {
-                    foo.DeleteFile(fName);
+                    store.DeleteFile(fName);
                 }
                 //Creating temp jpeg in isolated storage
-                IsolatedStorageFileStream fileStream = foo.CreateFile(fName);
+                IsolatedStorageFileStream fileStream = store.CreateFile(fName);
                 // Renders the 480x320 canvas holding both halves, so the saved JPEG is the
                 // side-by-side pair as currently shown, not the merged preview in image1. Quality
                 // 85 of 100; orientation argument is 0.
                 new WriteableBitmap(canvas, null).SaveJpeg(fileStream, new WriteableBitmap(canvas, null).PixelWidth, new WriteableBitmap(canvas, null).PixelHeight, 0, 85);
                 fileStream.Close();
                 //Now save the file from isolated storage into MediaLibrary
-                using (fileStream = foo.OpenFile(fName, FileMode.Open, FileAccess.Read))
+                using (fileStream = store.OpenFile(fName, FileMode.Open, FileAccess.Read))
                 {
                     MediaLibrary library = new MediaLibrary();
                     // The picture library gets the same name on every save.
