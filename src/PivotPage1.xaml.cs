@@ -31,7 +31,7 @@ namespace PhotosSample
         {
             
             InitializeComponent();
-            this.ApplicationBar = new Microsoft.Phone.Shell.ApplicationBar();
+            this.ApplicationBar = new ApplicationBar();
             this.ApplicationBar.IsVisible = true;
             btnChoose1 = new ApplicationBarIconButton(new Uri("/Icons/MB_0012_landskape.png", UriKind.Relative));
             btnChoose2 = new ApplicationBarIconButton(new Uri("/Icons/MB_0012_landskape.png", UriKind.Relative));
@@ -109,16 +109,16 @@ namespace PhotosSample
                     // Snapshot of the canvas at click time: image3 fills the left 240 pixels,
                     // image2 the right 240. An empty slot stays blank in the result. Picking a new
                     // photo afterwards does not update image1 until this is pressed again.
-                    image1.Source = new System.Windows.Media.Imaging.WriteableBitmap(canvas, null);
+                    image1.Source = new WriteableBitmap(canvas, null);
            
         }
         #endregion
         #region 退出前提示
-        protected override void OnBackKeyPress(System.ComponentModel.CancelEventArgs e)
+        protected override void OnBackKeyPress(CancelEventArgs e)
         
         {
             // Any answer other than OK cancels navigation, so the page stays and edits are kept.
-            if ((System.Windows.MessageBox.Show("你确定要退出编辑页面?如果图片未保存，编辑图片将丢失。", "操作 提示", System.Windows.MessageBoxButton.OKCancel)) != MessageBoxResult.OK)
+            if (MessageBox.Show("你确定要退出编辑页面?如果图片未保存，编辑图片将丢失。", "操作 提示", MessageBoxButton.OKCancel) != MessageBoxResult.OK)
             {
                 e.Cancel = true;
             }
